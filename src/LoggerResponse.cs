@@ -36,13 +36,12 @@ namespace Valmebex.Logger
 
 		/// <summary>
 		/// Compares only the first ResponseBytes.Length bytes, so trailing bytes in arBuffer are
-		/// ignored; a buffer shorter than ResponseBytes throws IndexOutOfRangeException rather than
-		/// returning false.
+		/// ignored; a buffer shorter than ResponseBytes does not match.
 		/// </summary>
 		public virtual bool Match(byte[] arBuffer)
 		{
-			bool blnMatched = true;
-			for (int i = 0; i < ResponseBytes.Length; ++i)
+			bool blnMatched = arBuffer.Length >= ResponseBytes.Length;
+			for (int i = 0; blnMatched && i < ResponseBytes.Length; ++i)
 			{
 				if (ResponseBytes[i] != arBuffer[i])
 				{

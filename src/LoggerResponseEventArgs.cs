@@ -1,6 +1,6 @@
 using System;
-using CommonLib=DalleRex.CommonLib;
-using DalleRex.CommonLib;
+using CommonLib=PrimeWorks.CommonLib;
+using PrimeWorks.CommonLib;
 
 namespace Valmebex.Logger
 {

@@ -13,12 +13,9 @@ namespace Valmebex.Logger
 			: this(string.Format(Logger.ResourceManager.GetString("srLoggerErrorFormat"), 
 					strLoggerName, strMessage)) {}
 
-		/// <summary>
-		/// innerException is not forwarded; only the formatted message reaches the base.
-		/// </summary>
 		public LoggerResponseException(string strLoggerName, string strMessage, Exception innerException)
 			: this(string.Format(Logger.ResourceManager.GetString("srLoggerErrorFormat"),
-					strLoggerName, strMessage)) { }
+					strLoggerName, strMessage), innerException) { }
 
 		public LoggerResponseException(string strMessage): base(strMessage) {}
 				public LoggerResponseException(string strMessage, Exception innerException): base(strMessage, innerException) {}

@@ -8,7 +8,7 @@ using PrimeWorks.ExceptionHandler;
 using Valmebex.Logger.Text;
 using Valmebex.Logger.Exceptions;
 using PrimeWorks.PlugIn;
-using SerialComms;
+using Valmebex.SerialComms;
 using System.Text.RegularExpressions;
 
 
@@ -172,7 +172,7 @@ namespace Valmebex.Logger.SMS
 
                     if (OnSendSMS != null)
                     {
-                        OnSendSMS.Invoke(LoggerPhoneNumber,strMsg);
+                        OnSendSMS.Invoke(strMsg,LoggerPhoneNumber);
                         blnSuccess = true;
                     }
 

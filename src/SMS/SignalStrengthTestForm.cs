@@ -7,7 +7,7 @@ using PrimeWorks.PlugIn;
 using PrimeWorks.CommonLib;
 using System.Resources;
 using PrimeWorks.UI;
-using SerialComms;
+using Valmebex.SerialComms;
 
 namespace Valmebex.Logger.SMS
 {

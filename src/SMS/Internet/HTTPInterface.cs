@@ -106,10 +106,10 @@ namespace Valmebex.Logger.SMS.Internet
         /// Convert a byte array to a text string
         /// </summary>
         /// <param name="bytes">byte[] to convert</param>
-        /// <returns>string containing converted bytes</returns>
+        /// <returns>string containing converted bytes, read as UTF-8</returns>
         protected string ConvertToString(byte[] bytes)
         {
-            UTF7Encoding encoding = new UTF7Encoding();
+            UTF8Encoding encoding = new UTF8Encoding();
             return encoding.GetString(bytes);
         }
 

@@ -1,6 +1,6 @@
 using System;
 
-using DalleRex.Comms;
+using PrimeWorks.Comms;
 using Valmebex.Logger.SMS;
 using Valmebex.Logger.Text;
 
@@ -109,7 +109,7 @@ namespace Valmebex.Logger.SMS.Internet
 
     #region IInternetSMSClient Members
 
-    public void MessageReceived(DalleRex.CommonData.InternetMessage msg)
+    public void MessageReceived(PrimeWorks.CommonData.InternetMessage msg)
     {
       // The clone lets VerifyMessage alter its copy while ProcessCommand still gets the original
       // raw bytes.

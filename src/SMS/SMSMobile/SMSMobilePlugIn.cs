@@ -273,6 +273,8 @@ namespace Valmebex.Logger.SMS.SMSMobile
         private void CreateLogger()
         {
             // Destroy current object if present
+            if (m_Logger != null)
+                m_Host.GetAppInfo().SMSServer.Remove(m_Logger);
             m_Logger = null;
 
             SMSProperties Properties = new SMSProperties();
@@ -283,6 +285,7 @@ namespace Valmebex.Logger.SMS.SMSMobile
             {
                 m_Logger = new SMSMobileLogger();
                 m_Logger.OnSMSMsgReceived += new SMSMobileLogger.SMSMMsgReceived(m_Logger_OnSMSMsgReived);
+                m_Host.GetAppInfo().SMSServer.Add(m_Logger);
             }
         }
 
