@@ -66,13 +66,15 @@ public class SignalStrengthTestFormTests
 	}
 
 	[Fact]
-	public void WithNoNumber_StartCannotBePressed()
+	public void WithNoNumber_StartCannotBePressedAndRequestResultsSaysWhy()
 	{
 		using (SignalStrengthTestForm objForm = new SignalStrengthTestForm(null, new TestLogger(CommsType.SMS), "North Well"))
 		{
 			objForm.Show();
 			Application.DoEvents();
 			Assert.False(Button(objForm, "m_btnStart").Enabled);
+			Button(objForm, "btnRequestResults").PerformClick();
+			Assert.True(Shows(objForm, "No logger phone number specified"));
 		}
 	}
 }

@@ -56,7 +56,7 @@ namespace Valmebex.Logger.SMS
 
         public bool Start()
         {
-            if (!m_objSMSLogger.SendCommand(m_strStartTestCommand, "Start signal strength test", TextLoggerCommandFlags.None))
+            if (!SendCommand(m_strStartTestCommand, "Start signal strength test"))
                 return false;
             m_intSecondsLeft = int.Parse(new ConfigFile().GetString("SignalStrengthTest", "Seconds", "60"));
             m_lblStatus.Text = string.Format(ResMan.GetString("srTestRunning"), m_intSecondsLeft);
@@ -66,9 +66,25 @@ namespace Valmebex.Logger.SMS
 
         public void SendGetResultCommand(bool a_blnShowStatus)
         {
-            if (m_objSMSLogger.SendCommand(m_strGetResultCommand, "Get signal strength test results", TextLoggerCommandFlags.None)
-                && a_blnShowStatus)
+            if (SendCommand(m_strGetResultCommand, "Get signal strength test results") && a_blnShowStatus)
                 m_lblStatus.Text = ResMan.GetString("srResultsRequested");
+        }
+
+        /// <summary>
+        /// Sends the command through the logger; a logger error, such as no phone number, is
+        /// shown instead.
+        /// </summary>
+        private bool SendCommand(string a_strCommand, string a_strDescription)
+        {
+            try
+            {
+                return m_objSMSLogger.SendCommand(a_strCommand, a_strDescription, TextLoggerCommandFlags.None);
+            }
+            catch (LoggerException ex)
+            {
+                m_lblStatus.Text = ex.Message;
+                return false;
+            }
         }
 
         public void GetResultPanelMode()
