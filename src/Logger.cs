@@ -85,31 +85,41 @@ namespace Valmebex.Logger
 		/// </summary>
 		public virtual bool ProcessCommand(string strSiteDesc, PhoneNumber a_objPhoneNumber, byte[] arCommand, DateTime dtReceived)
 		{
-			ILogger objLogger = this as ILogger;
-			if (objLogger == null || objLogger.LoggerResponses == null)
+			LoggerResponse objResponse = FindResponse(arCommand);
+			if (objResponse == null)
 				return false;
 
-			foreach (LoggerResponse objResponse in objLogger.LoggerResponses)
+			LoggerResponseEventArgs objArgs = new LoggerResponseEventArgs(strSiteDesc, a_objPhoneNumber, arCommand, dtReceived);
+			bool blnHandled = true;
+			if (objResponse.ResponseArgsType != null)
 			{
-				if (objResponse.Match(arCommand))
+				LoggerResponseEventArgs objTypedArgs = (LoggerResponseEventArgs)Activator.CreateInstance(objResponse.ResponseArgsType);
+				objTypedArgs.Init(objArgs);
+				objArgs = objTypedArgs;
+				if (objArgs is ILoggerResponseEventArgs)
+					blnHandled = ((ILoggerResponseEventArgs)objArgs).ParseResponse(objArgs, this);
+			}
+			objResponse.LastResponseEventArgs = objArgs;
+			if (blnHandled && objResponse.OnLoggerResponseReceivedHandler != null)
+				blnHandled = (bool)objResponse.OnLoggerResponseReceivedHandler.DynamicInvoke(this, objArgs);
+			return blnHandled;
+		}
+
+		/// <summary>
+		/// The first of the logger's responses that matches, or null.
+		/// </summary>
+		private LoggerResponse FindResponse(byte[] arResponse)
+		{
+			ILogger objLogger = this as ILogger;
+			if (objLogger != null && objLogger.LoggerResponses != null)
+			{
+				foreach (LoggerResponse objResponse in objLogger.LoggerResponses)
 				{
-					LoggerResponseEventArgs objArgs = new LoggerResponseEventArgs(strSiteDesc, a_objPhoneNumber, arCommand, dtReceived);
-					bool blnHandled = true;
-					if (objResponse.ResponseArgsType != null)
-					{
-						LoggerResponseEventArgs objTypedArgs = (LoggerResponseEventArgs)Activator.CreateInstance(objResponse.ResponseArgsType);
-						objTypedArgs.Init(objArgs);
-						objArgs = objTypedArgs;
-						if (objArgs is ILoggerResponseEventArgs)
-							blnHandled = ((ILoggerResponseEventArgs)objArgs).ParseResponse(objArgs, this);
-					}
-					objResponse.LastResponseEventArgs = objArgs;
-					if (blnHandled && objResponse.OnLoggerResponseReceivedHandler != null)
-						blnHandled = (bool)objResponse.OnLoggerResponseReceivedHandler.DynamicInvoke(this, objArgs);
-					return blnHandled;
+					if (objResponse.Match(arResponse))
+						return objResponse;
 				}
 			}
-			return false;
+			return null;
 		}
 
 		/// <summary>
@@ -156,16 +166,7 @@ namespace Valmebex.Logger
 		/// </summary>
 		public virtual bool IsCommandResponse(byte[] arResponse)
 		{
-			ILogger objLogger = this as ILogger;
-			if (objLogger != null && objLogger.LoggerResponses != null)
-			{
-				foreach (LoggerResponse objResponse in objLogger.LoggerResponses)
-				{
-					if (objResponse.Match(arResponse))
-						return true;
-				}
-			}
-			return false;
+			return FindResponse(arResponse) != null;
 		}
 
 		/// <summary>
