@@ -15,16 +15,17 @@ public class SMSTests
 	{
 		SMSServer objServer = new SMSServer();
 		TestLogger objLogger = new TestLogger(CommsType.SMS);
-		objServer.Add(objLogger);
 		Assert.Throws<SMSLoggerException>(() => objLogger.SendCommand("STATUS", "status", TextLoggerCommandFlags.None));
 
 		string strMessage = null, strNumber = null;
 		objLogger.OnSendSMS += (msg, phoneNumber) => { strMessage = msg; strNumber = phoneNumber; };
 		objLogger.LoggerPhoneNumber = "+447700900123";
 		Assert.True(objLogger.SendCommand("STATUS", "status", TextLoggerCommandFlags.None));
-
 		Assert.Equal("$STATUS", strMessage);
 		Assert.Equal("+447700900123", strNumber);
+
+		objServer.Add(objLogger);
+		Assert.True(objLogger.SendCommand("STATUS", "status", TextLoggerCommandFlags.None));
 		Assert.Equal("+447700900123 $STATUS", objServer.Sent.Select(m => m.PhoneNumber + " " + m.Message).Single());
 
 		objServer.Receive("+447700900123", "#OK");

@@ -176,7 +176,8 @@ namespace Valmebex.Logger.SMS
                         blnSuccess = true;
                     }
 
-                    blnSuccess = FireMessageForSMSServer(strMsg, LoggerPhoneNumber);
+                    // A send taken by OnSendSMS stays a success when no SMS server is attached.
+                    blnSuccess |= FireMessageForSMSServer(strMsg, LoggerPhoneNumber);
 
                 }
                 else

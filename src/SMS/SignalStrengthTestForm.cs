@@ -236,11 +236,13 @@ namespace Valmebex.Logger.SMS
         private void m_btnStart_Click(object sender, System.EventArgs e)
         {
             m_btnStart.Enabled = false;
-            // Start is disabled while Start() runs. The results button is disabled only if the
+            // Start stays disabled while the test runs, until evtTestComplete; it comes back at
+            // once only if the test did not start. The results button is disabled only if the
             // test started and that button is shown.
-            if(m_signalStrengthTestControl.Start() && btnRequestResults.Visible)
+            bool blnStarted = m_signalStrengthTestControl.Start();
+            if(blnStarted && btnRequestResults.Visible)
                 btnRequestResults.Enabled = false;
-            m_btnStart.Enabled = true;
+            m_btnStart.Enabled = !blnStarted;
         }
 
 
