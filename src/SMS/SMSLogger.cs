@@ -144,9 +144,9 @@ namespace Valmebex.Logger.SMS
         /// <returns></returns>
         public override bool SendCommand(byte[] arCommand, string strDescription, LoggerCommandFlags eCommandToWaitFor, bool a_blnKnownResponseSize)
         {
-            // Any comms type other than the default needs a target number. The send fails here,
+            // Any comms type other than the serial link needs a target number. The send fails here,
             // before anything reaches the link.
-            if (CommsType != default(CommsType) && LoggerPhoneNumber.Length == 0)
+            if (CommsType != CommsType.Serial && LoggerPhoneNumber.Length == 0)
                 throw new SMSLoggerException("No logger phone number specified");
 
             return base.SendCommand(arCommand, strDescription, eCommandToWaitFor, a_blnKnownResponseSize);

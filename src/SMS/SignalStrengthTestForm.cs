@@ -71,9 +71,9 @@ namespace Valmebex.Logger.SMS
 
             this.Controls.Add(m_signalStrengthTestControl);
             m_enCommsType = a_objSMSLogger.CommsType;
-            // Only the default comms type passes the logger's serial port settings; any other type
+            // Only the serial link passes the logger's serial port settings; any other comms type
             // passes null settings and relies on the phone number.
-            if (a_objSMSLogger.CommsType != default(CommsType))
+            if (a_objSMSLogger.CommsType != CommsType.Serial)
             {
                 m_signalStrengthTestControl.Init(a_objSMSLogger, null, a_objSMSLogger.LoggerPhoneNumber);
             
