@@ -125,18 +125,18 @@ namespace Valmebex.Logger.SMS
         /// <returns></returns>
         public override bool ProcessCommand(string strSiteDesc, PhoneNumber a_objPhoneNumber, byte[] arCommand, DateTime dtReceived)
         {
-            bool blnComamandProcessed = false;
+            bool blnCommandProcessed = false;
 
             // The check gets a copy, so an override cannot alter the bytes that the base class
             // then processes.
             if (VerifyMessage((byte[])arCommand.Clone()))
-                blnComamandProcessed = base.ProcessCommand(strSiteDesc, a_objPhoneNumber, arCommand, dtReceived);
+                blnCommandProcessed = base.ProcessCommand(strSiteDesc, a_objPhoneNumber, arCommand, dtReceived);
 
-            return blnComamandProcessed;
+            return blnCommandProcessed;
         }
 
         /// <summary>
-        /// Send a comand to the DC300+.
+        /// Send a command to the DC300+.
         /// </summary>
         /// <param name="arCommand"></param>
         /// <param name="strDescription"></param>
@@ -205,11 +205,11 @@ namespace Valmebex.Logger.SMS
         {
             if (this.SendMessage != null)
             {
-                List<SendMessageEventArgs.MessageDetail> obr = new List<SendMessageEventArgs.MessageDetail>();
-                SendMessageEventArgs.MessageDetail m1 = new SendMessageEventArgs.MessageDetail() { PhoneNumber = phonenumber, Message = msg };
-                obr.Add(m1);
-                SendMessageEventArgs ev = new SendMessageEventArgs(obr, SMSListenerDescription);
-                SendMessage(this, ev);
+                List<SendMessageEventArgs.MessageDetail> lstMessages = new List<SendMessageEventArgs.MessageDetail>();
+                SendMessageEventArgs.MessageDetail objMessage = new SendMessageEventArgs.MessageDetail() { PhoneNumber = phonenumber, Message = msg };
+                lstMessages.Add(objMessage);
+                SendMessageEventArgs objArgs = new SendMessageEventArgs(lstMessages, SMSListenerDescription);
+                SendMessage(this, objArgs);
                 return true;
             }
             return false;

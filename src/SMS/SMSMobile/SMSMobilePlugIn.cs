@@ -284,12 +284,12 @@ namespace Valmebex.Logger.SMS.SMSMobile
             if (Properties.EnableSMS && Properties.GSM)
             {
                 m_Logger = new SMSMobileLogger();
-                m_Logger.OnSMSMsgReceived += new SMSMobileLogger.SMSMMsgReceived(m_Logger_OnSMSMsgReived);
+                m_Logger.OnSMSMsgReceived += new SMSMobileLogger.SMSMMsgReceived(m_Logger_OnSMSMsgReceived);
                 m_Host.GetAppInfo().SMSServer.Add(m_Logger);
             }
         }
 
-        private void m_Logger_OnSMSMsgReived(string phoneNumber, string message)
+        private void m_Logger_OnSMSMsgReceived(string phoneNumber, string message)
         {
             try
             {
@@ -320,9 +320,9 @@ namespace Valmebex.Logger.SMS.SMSMobile
 
 
 
-        public static void LogError(object parent, string ex)
+        public static void LogError(object parent, string message)
         {
-            string txt = ex;
+            string txt = message;
             // Without a host the error is dropped silently.
             if (m_Host != null)
             {
