@@ -332,7 +332,7 @@ namespace Valmebex.Logger.SMS.Internet
             objResult.m_strStatusCode = ((int)objResponse.StatusCode).ToString();
             objResult.m_strStatusDescription = objResponse.StatusDescription;
             objResult.m_strHeaders = objResponse.Headers.ToString().Trim();
-            objResult.m_strContent = strResponse.ToString().Trim();
+            objResult.m_strContent = strResponse.Trim();
             objResult.m_arRawBytes = response;
             
             //Create a friendly response header, e.g. "123,456 bytes downloaded 

@@ -126,16 +126,11 @@ namespace Valmebex.Logger.SMS.Internet
 
     public bool IsMessageBinary(byte[] msg)
     {
-      ILoggerComms loggerComms;
-      loggerComms = this;
-      if (loggerComms != null)
+      // A command response is always treated as text, even if it would otherwise pass the binary
+      // test.
+      if (((ILoggerComms)this).IsCommandResponse(msg))
       {
-        // A command response is always treated as text, even if it would otherwise pass the binary
-        // test.
-        if (loggerComms.IsCommandResponse(msg))
-        {
-          return false;
-        }
+        return false;
       }
       return IsBinaryMessage(msg);
     }

@@ -296,7 +296,7 @@ namespace Valmebex.Logger.SMS.SMSMobile
 
                 // Errors from building the processor are reported through the host and not raised
                 // into the logger's receive path.
-                SMSMessageProcessor _sms = new SMSMessageProcessor(phoneNumber, message, m_Database, m_Logger);
+                new SMSMessageProcessor(phoneNumber, message, m_Database, m_Logger);
             }
             catch (Exception ex)
             {
@@ -311,22 +311,17 @@ namespace Valmebex.Logger.SMS.SMSMobile
         /// </summary>
         public static void LogError(object parent, Exception ex)
         {
-            string txt = ex.Message;
-            if (parent == null)
-                LogError(null, txt);
-            else
-                LogError(parent, txt);
+            LogError(parent, ex.Message);
         }
 
 
 
         public static void LogError(object parent, string message)
         {
-            string txt = message;
             // Without a host the error is dropped silently.
             if (m_Host != null)
             {
-                m_Host.ErrorMessage(true, txt);
+                m_Host.ErrorMessage(true, message);
             }
         }
 
